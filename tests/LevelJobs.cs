@@ -138,9 +138,7 @@ public class LevelJobs : Play
         Run("wait 59.5");
         Assert.False(Shown("GameOverPanel"));
         Run("wait 1");
-        Assert.True(Shown("GameOverPanel"));
-        Assert.Equal("gameOver_0", Sprite("Background"));
-        Assert.False(Shown("CountDownReward"));
+        AssertLost();
     }
 
     [Fact]
@@ -156,9 +154,7 @@ public class LevelJobs : Play
         Assert.True(Shown("PlayerControlPanel"));
 
         Run("trigger Player_2 Obstacle", "wait 0.1", "click RemoLevelManager.OnVideoAds Failed");
-        Assert.True(Shown("GameOverPanel"));
-        Assert.Equal("gameOver_0", Sprite("Background"));
-        Assert.False(Shown("CountDownReward"));
+        AssertLost();
     }
 
     [Fact]

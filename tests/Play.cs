@@ -50,6 +50,14 @@ public abstract class Play
         Run("click MainMenuHUDManager.OnLoadLevelButton " + levelID, "wait 3.1");
     }
 
+    // The game-over panel of a lost level, with no revive offered
+    protected void AssertLost()
+    {
+        Assert.True(Shown("GameOverPanel"));
+        Assert.Equal("gameOver_0", Sprite("Background"));
+        Assert.False(Shown("CountDownReward"));
+    }
+
     protected static string Scene => SceneManager.GetActiveScene().name;
     protected GameObject Find(string name) => host.Find(name);
     protected bool Shown(string name) => Find(name).activeInHierarchy;

@@ -65,8 +65,7 @@ public class Rules : Play
         Run("trigger Player_1 Obstacle", "wait 3.9");
         Assert.False(Shown("GameOverPanel"));
         Run("wait 0.2");
-        Assert.True(Shown("GameOverPanel"));
-        Assert.False(Shown("CountDownReward"));
+        AssertLost();
 
         Run("click RemoLevelManager.OnLevelResetButton", "wait 3.2");
         for (int i = 0; i < 3; i++)
@@ -74,8 +73,7 @@ public class Rules : Play
             Run("trigger Player_1 Obstacle", "wait 0.1", "click RemoLevelManager.OnVideoRewardButton");
         }
         Run("trigger Player_1 Obstacle", "wait 0.1");
-        Assert.True(Shown("GameOverPanel"));
-        Assert.False(Shown("CountDownReward"));
+        AssertLost();
     }
 
     [Fact]
