@@ -112,6 +112,14 @@ public class MainMenuHUDManager : MonoBehaviour
             audioButtonImage.sprite = volumeImage[0];
         }
 
+        // Browsing and upgrades go on from the saved choices.
+        player_1_ID = PlayerPrefManager.instance.GetPlayerID(1);
+        player_2_ID = PlayerPrefManager.instance.GetPlayerID(2);
+        player_1_imgRef.sprite = player_1_image[player_1_ID];
+        player_2_imgRef.sprite = player_2_image[player_2_ID];
+        gunPower = PlayerPrefManager.instance.gunPower_ID;
+        gunReload = PlayerPrefManager.instance.gunReload_ID;
+
         mainMenuPanel.SetActive(true);
         settingsOn = false;
         isCoroutine = false;
@@ -489,8 +497,7 @@ public class MainMenuHUDManager : MonoBehaviour
         switch (player)
         {
             case 1:
-                // Upper bound of the same clamp. The ID starts at 0 on every scene load, not at
-                // the saved selection.
+                // Upper bound of the same clamp.
                 if (player_1_ID < (player_1_image.Length-1))
                 {
                     player_1_ID++;

@@ -50,6 +50,11 @@ public class PlayerPrefManager : MonoBehaviour
         PlayerPrefs.SetInt("player_" + player + "_ID", id);
     }
 
+    public int GetPlayerID(int player)
+    {
+        return PlayerPrefs.GetInt("player_" + player + "_ID");
+    }
+
     //key is "gunPower" or "gunReload".
     public void GunProperties(string key, int value)
     {

@@ -378,7 +378,7 @@ public class RemoLevelManager : MonoBehaviour
     public void OnPlayerMoveButtonUp()
     {
         playermoved = false;
-        button_attack.interactable = true;
+        button_attack.interactable = !buttonInteracted;
         player_1_forward = 0f;
         player_1_Anim.SetFloat("Speed", player_1_forward);
 
@@ -794,7 +794,7 @@ public class RemoLevelManager : MonoBehaviour
             playerControlPanel.SetActive(true);
             player_1_camObject.SetActive(true);
             player_2_camObject.SetActive(true);
-            button_attack.interactable = true;
+            button_attack.interactable = !buttonInteracted;
             playermoved = false;
         }
     }
@@ -830,8 +830,8 @@ public class RemoLevelManager : MonoBehaviour
             AchievementManager.instance.TreasureHunters();
             treasurePanel.SetActive(true);
             playerControlPanel.SetActive(false);
-            StartCoroutine(CamRotation(7.25f));
             treasureCamRotation = true;
+            StartCoroutine(CamRotation(7.25f));
         }
     }
 

@@ -64,6 +64,8 @@ public class LevelJobs : Play
         Assert.False(Find("AttackButton").GetComponent<Button>().interactable);
         Assert.Equal(0, Find("AttackButton").GetComponent<Image>().fillAmount);
         Assert.True(Find("Player_1").GetComponent<Animator>().GetBool("Attack"));
+        Run("click RemoLevelManager.OnPlayerMoveButtonDown", "click RemoLevelManager.OnPlayerMoveButtonUp");
+        Assert.False(Find("AttackButton").GetComponent<Button>().interactable);
         Run("wait 0.3");
         Assert.False(Shown("Projectile_1(Clone)"));
         Run("wait 0.3");

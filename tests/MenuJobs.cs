@@ -125,6 +125,8 @@ public class MenuJobs : Play
         Run("click MainMenuHUDManager.OnLoadLevelButton 1");
         Assert.Equal(3, PlayerPrefManager.instance.gunPower_ID);
         Assert.Equal(1, PlayerPrefManager.instance.gunReload_ID);
+        Run("click LoadSceneManager.LoadSceneAsyn MainMenu", "wait 2.1", "click MainMenuHUDManager.GunReloadSpeedPurchase");
+        Assert.Equal("bullet_2", Sprite("GunReload"));
     }
 
     [Fact]
