@@ -28,7 +28,7 @@ public class PlayerPrefManager : MonoBehaviour
     }
 
     //Saves score as the high score of level levelID (1-based).
-    public void GetPlayingLevelIndex(int levelID, int score)
+    public void SetHighScore(int levelID, int score)
     {
         highScore[levelID - 1] = score;
         PlayerPrefs.SetInt("highScore_" + levelID, score);

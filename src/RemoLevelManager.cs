@@ -558,7 +558,7 @@ public class RemoLevelManager : MonoBehaviour
             
         if (levelScore > levelHighScore)
         {
-            PlayerPrefManager.instance.GetPlayingLevelIndex(LevelID, levelScore);
+            PlayerPrefManager.instance.SetHighScore(LevelID, levelScore);
         }
 
         txt_LevelScore.text = levelScore.ToString();

@@ -42,7 +42,7 @@ public class MenuJobs : Play
     public void LevelSelectionShowsSavedProgressAndGoesBackToTheFirstPage()
     {
         Menu(3);
-        Run("click PlayerPrefManager.GetPlayingLevelIndex 1 3000", "click PlayerPrefManager.GetPlayingLevelIndex 2 1000",
+        Run("click PlayerPrefManager.SetHighScore 1 3000", "click PlayerPrefManager.SetHighScore 2 1000",
             "wait 1", "click MainMenuHUDManager.OnPlayButton");
         Assert.Equal("MainMenuExit", State("Canvas"));
         Run("wait 1.1");

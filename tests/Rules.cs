@@ -17,7 +17,7 @@ public class Rules : Play
     public void ProgressIsSavedAndReadBackByTheNextScene()
     {
         Menu(12);
-        Run("click PlayerPrefManager.GetPlayingLevelIndex 3 2500", "click PlayerPrefManager.GunProperties gunPower 2",
+        Run("click PlayerPrefManager.SetHighScore 3 2500", "click PlayerPrefManager.GunProperties gunPower 2",
             "click PlayerPrefManager.GunProperties gunReload 1", "click MainMenuHUDManager.OnLoadLevelButton 1");
         PlayerPrefManager saved = PlayerPrefManager.instance;
         Assert.Equal(10, saved.levelUnlocked);
@@ -50,8 +50,8 @@ public class Rules : Play
     public void StarsNeedAScoreAboveEachThresholdAndTenStarsGiveAnAchievement()
     {
         Menu(4);
-        Run("click PlayerPrefManager.GetPlayingLevelIndex 1 3000", "click PlayerPrefManager.GetPlayingLevelIndex 2 3000",
-            "click PlayerPrefManager.GetPlayingLevelIndex 3 3000", "click PlayerPrefManager.GetPlayingLevelIndex 4 2500", "wait 1");
+        Run("click PlayerPrefManager.SetHighScore 1 3000", "click PlayerPrefManager.SetHighScore 2 3000",
+            "click PlayerPrefManager.SetHighScore 3 3000", "click PlayerPrefManager.SetHighScore 4 2500", "wait 1");
         string printed = Run("click MainMenuHUDManager.OnPlayButton");
         Assert.Equal("star_2", Sprite("Level_4/Star"));
         Assert.Contains("ACHIEVEMENT_ID_AMATURE posted", printed);
@@ -80,7 +80,7 @@ public class Rules : Play
     public void LastLevelWonSlowlyKeepsTheBetterScoreAndOffersNoNextLevel()
     {
         Menu(10);
-        Run("click PlayerPrefManager.GetPlayingLevelIndex 10 3000", "click MainMenuHUDManager.OnLoadLevelButton 10", "wait 34");
+        Run("click PlayerPrefManager.SetHighScore 10 3000", "click MainMenuHUDManager.OnLoadLevelButton 10", "wait 34");
         string printed = Run("trigger Player_1 DestinationFlag", "trigger Player_2 DestinationFlag", "wait 7.4");
         Assert.Equal("1000", Text("Score"));
         Assert.False(Shown("NextLevelButton"));
