@@ -113,7 +113,7 @@ public class AudioManager : MonoBehaviour
     {
         // -80 dB is the mixer's floor, which is effectively silent. "Music" must be an exposed
         // parameter on audioMixer.
-        audioMixer.SetFloat("Music", -80);
+        audioMixer.SetFloat("Music", MainMenuHUDManager.muteOnVolume);
     }
 
     public void IncreaseBgVolume()
