@@ -40,9 +40,9 @@ public class FallingObstacle : MonoBehaviour
 
     void OnGameInit()
     {
-        fallingObstacleObj = transform.gameObject.transform.GetChild(0).gameObject;
-        pathToFollow = transform.gameObject.transform.GetChild(1).gameObject.GetComponent<PathEditorScript>();
-        checkPoint = transform.gameObject.transform.GetChild(1).GetChild(2).gameObject;
+        fallingObstacleObj = transform.GetChild(0).gameObject;
+        pathToFollow = transform.GetChild(1).GetComponent<PathEditorScript>();
+        checkPoint = transform.GetChild(1).GetChild(2).gameObject;
         fallingObstacleObj.SetActive(false);
         fallingObstacleObj.transform.position = pathToFollow.path_objs[0].transform.position;
         timeElapsed = obstacleSpawnInterval;
@@ -71,7 +71,7 @@ public class FallingObstacle : MonoBehaviour
         if (distance <= minimunDist * minimunDist)
         {
             objCreated = false;
-            fallingObstacleObj.gameObject.SetActive(false);
+            fallingObstacleObj.SetActive(false);
             fallingObstacleObj.transform.position = pathToFollow.transform.position;
         }
     }

@@ -206,13 +206,13 @@ public class RemoLevelManager : MonoBehaviour
         img_attack = attackButton.GetComponent<Image>();
         img_forward = playerControlPanel.transform.GetChild(0).GetComponent<Image>();
 
-        particalBlast = gameOverPanel.gameObject.transform.GetChild(1).gameObject;
+        particalBlast = gameOverPanel.transform.GetChild(1).gameObject;
 
         // Only level 6 resolves this, so LevelConstructionNotification may only be called on that
         // level.
         if (LevelID == 6)
         {
-            levelNotification = gameOverPanel.gameObject.transform.GetChild(2).gameObject;
+            levelNotification = gameOverPanel.transform.GetChild(2).gameObject;
         }
 
         button_attack.interactable = true;
@@ -647,7 +647,7 @@ public class RemoLevelManager : MonoBehaviour
     {
         AudioManager.instance.PlaySfx(SFXVAL.buttonClick);
         txt_timeRemaining.text = levelTimer.ToString("00");
-        txt_collectedCount.text = (levelCollectables +" / "+ maxLevelCollectables).ToString();
+        txt_collectedCount.text = levelCollectables +" / "+ maxLevelCollectables;
         gameStart = false;
         gamePausePanel.SetActive(true);
         inGameTopPanel.SetActive(false);
