@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules that the jobs rest on: saved progress, the pool, stars, revives, wins and attacks.
+/// The rules that the menu and the levels rest on: saved progress, the pool, stars, revives, wins and attacks.
 /// </summary>
 public class Rules : Play
 {

@@ -7,9 +7,9 @@ using UnityEngine.UI.Extensions;
 using Xunit;
 
 /// <summary>
-/// The loading scene, the main menu and the shared parts: jobs 1 to 9, 21 and 22.
+/// The loading scene, the main menu and the shared parts.
 /// </summary>
-public class MenuJobs : Play
+public class MenuTests : Play
 {
     [Fact]
     public void LoadingOpensTheMenuTwoSecondsLaterAndRestartReloadsIt()

@@ -3,9 +3,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// A level: jobs 10 to 20.
+/// A level.
 /// </summary>
-public class LevelJobs : Play
+public class LevelTests : Play
 {
     [Fact]
     public void FirstPlayShowsTheTutorialPagesAroundTheCountdown()
